@@ -156,7 +156,7 @@ public class AI : MonoBehaviour {
 			{
 				GameVector2 temp = m_willAttackPos[i];
 				m_willAttackPos.Remove (m_willAttackPos[i]);
-				if (! MapGrid.CheackBolder(temp) ){
+				if (! GameVector2.CheackBorder(temp) ){
 					if( Battle.Instance.m_GameMap.Blocks[temp.X, temp.Y] == GameEnumDefine.E_MapGridType.None)
 					{
 						_vector = temp;

@@ -54,7 +54,7 @@ public class TorpedoPlane : MonoBehaviour, IIteamBase
 		if (Attpos.Count > 0) {
 			return true;
 		} else {
-			if (MapGrid.CheackBolder (vector)) {
+			if (GameVector2.CheackBorder (vector)) {
 				GameObject.Destroy (this.gameObject);
 				return false;
 			}

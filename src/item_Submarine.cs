@@ -44,8 +44,8 @@ public class item_Submarine : MonoBehaviour,IIteamBase
 		if (Attpos.Count > 0) {
 		} else {
 			// Without preset positions the release fails, and the submarine is destroyed, when
-			// MapGrid.CheackBolder holds for the cell at Y - 1.
-			if (MapGrid.CheackBolder (vector + new GameVector2 (0, -1))) {
+			// GameVector2.CheackBorder holds for the cell at Y - 1.
+			if (GameVector2.CheackBorder (vector + new GameVector2 (0, -1))) {
 				GameObject.Destroy (this.gameObject);
 				return false;
 			}

@@ -27,13 +27,13 @@ public class item_radar : MonoBehaviour,IIteamBase
 		// Sweep loops forever and stops only when ChackGround destroys this object.
 		StartCoroutine (Sweep());
 		// With preset positions the scan resolves after 1 second and skips the border check.
-		// Otherwise a centre that fails MapGrid.CheackBolder destroys the radar and returns false,
+		// Otherwise a centre that fails GameVector2.CheackBorder destroys the radar and returns false,
 		// and any other centre resolves after 2.5 seconds.
 		if (Attpos.Count > 0) {
 			Invoke ("ChackGround",1.0f);
 			return true;
 		}
-		if (MapGrid.CheackBolder (vector)) {
+		if (GameVector2.CheackBorder (vector)) {
 			GameObject.Destroy (gameObject);
 			return false;
 		}

@@ -26,7 +26,7 @@ public class torpedo : MonoBehaviour
 		}
 		lastDamagePos = tpPos;
 		Debug.Log ("tpPos : " + tpPos);
-		if (MapGrid.CheackBolder(tpPos))
+		if (GameVector2.CheackBorder(tpPos))
 		{
 			Callback.Invoke (false);
 			Destroy(gameObject);

@@ -21,6 +21,9 @@ static class Program
 				InterstitialAdCompoement.InterstitialAd.ShowInterstitial ();
 			} else {
 				WaitForPlayer (battle);
+				if (battle.IsOver) {
+					continue;
+				}
 				string[] cell = move [move.Length - 1].Split (',');
 				GameVector2 pos = new GameVector2 (int.Parse (cell [0]), int.Parse (cell [1]));
 				Console.WriteLine ("> " + args [i]);

@@ -191,7 +191,7 @@ namespace UnityEngine
 
 		static List<MonoBehaviour> Behaviours()
 		{
-			return Active<MonoBehaviour>().FindAll(behaviour => behaviour.enabled && !behaviour.destroyed);
+			return Active<MonoBehaviour>().FindAll(behaviour => behaviour.enabled);
 		}
 	}
 }

@@ -58,9 +58,14 @@ public class GameMap
 		return m_Ships.Find (ship => ship.Contains (pos));
 	}
 
+	protected bool IsSunk(List<GameVector2> ship)
+	{
+		return ship.TrueForAll (pos => Blocks [pos.X, pos.Y] == GameEnumDefine.E_MapGridType.Hit);
+	}
+
 	public bool IsAllSunk()
 	{
-		return m_Ships.TrueForAll (ship => ship.TrueForAll (pos => Blocks [pos.X, pos.Y] == GameEnumDefine.E_MapGridType.Hit));
+		return m_Ships.TrueForAll (IsSunk);
 	}
 
 	public Vector3 Grid2World(GameVector2 pos)
@@ -95,7 +100,7 @@ public class GameMap
 		Blocks [pos.X, pos.Y] = kill ? GameEnumDefine.E_MapGridType.Hit : GameEnumDefine.E_MapGridType.Miss;
 		if (kill) {
 			if (HitCallBack != null) {
-				HitCallBack (ship.TrueForAll (p => Blocks [p.X, p.Y] == GameEnumDefine.E_MapGridType.Hit), pos);
+				HitCallBack (IsSunk (ship), pos);
 			}
 			if (showEffect) {
 				GameObject effect = (GameObject)GameObject.Instantiate (Resources.Load ("Effects/KBaozha"), Grid2World (pos), m_Desc.m_Origin.rotation);

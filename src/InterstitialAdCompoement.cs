@@ -31,6 +31,9 @@ public class InterstitialAdCompoement : MonoBehaviour
 	private InterstitialAd interstitial;
 
 	private bool _isWaitLoad;
+
+	// Set by a load request, cleared when that load fails: a show waits only while a load can still come.
+	private bool _isLoading;
 	
 	void OnDestroy()
 	{
@@ -62,6 +65,7 @@ public class InterstitialAdCompoement : MonoBehaviour
 		interstitial.OnAdClosed += HandleInterstitialClosed;
 		interstitial.OnAdLeavingApplication += HandleInterstitialLeftApplication;
 
+		_isLoading = true;
 		interstitial.LoadAd(CreateAdRequest());
 
 	}
@@ -70,14 +74,15 @@ public class InterstitialAdCompoement : MonoBehaviour
 	{
 		_isWaitLoad = true;
 		
-		while( ! interstitial.IsLoaded() ) 
+		while( _isLoading && ! interstitial.IsLoaded() ) 
 		{
 			yield return null;
 		}
 
 		_isWaitLoad = false;
 
-		interstitial.Show();
+		if (LoadOver)
+			interstitial.Show();
 	}
 	
 	public void ShowInterstitial()
@@ -110,6 +115,7 @@ public class InterstitialAdCompoement : MonoBehaviour
 	public void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
 		print("HandleInterstitialFailedToLoad event received with message: " + args.Message);
+		_isLoading = false;
 	}
 
 	public void HandleInterstitialOpened(object sender, System.EventArgs args)

@@ -51,24 +51,29 @@ public class rewardBasedVideoCompoent : MonoBehaviour
 		#else
 		string adUnitId = "";
 		#endif
+		_isLoading = true;
 		rewardBasedVideo.LoadAd(CreateAdRequest(), adUnitId);
 	}
 
 	private bool _isWaitLoad;
+
+	// Set by a load request, cleared when that load fails: a show waits only while a load can still come.
+	private bool _isLoading;
 
 	
 	IEnumerator WillShowAds()
 	{
 		_isWaitLoad = true;
 		LoadOver = false;
-		while( ! rewardBasedVideo.IsLoaded() ) 
+		while( _isLoading && ! rewardBasedVideo.IsLoaded() ) 
 		{
 			yield return null;
 		}
 
 		_isWaitLoad = false;
-		LoadOver = true;
-		rewardBasedVideo.Show();
+		LoadOver = rewardBasedVideo.IsLoaded ();
+		if (LoadOver)
+			rewardBasedVideo.Show();
 	}
 	
 	public void ShowInterstitial()
@@ -93,6 +98,7 @@ public class rewardBasedVideoCompoent : MonoBehaviour
 	public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
 		print("HandleRewardBasedVideoFailedToLoad event received with message: " + args.Message);
+		_isLoading = false;
 	}
 
 	

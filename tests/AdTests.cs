@@ -43,8 +43,13 @@ public class AdTests
 	[Fact]
 	public void InterstitialShowsOnceThenRemovesItself()
 	{
+		// A show asked for before any ad was requested waits for nothing and blocks no later show.
+		GameObject.Destroy(InterstitialAdCompoement.InterstitialAd.gameObject);
+		Simulation.Step();
 		InterstitialAdCompoement ad = InterstitialAdCompoement.InterstitialAd;
 		string output = Output(() => {
+			ad.ShowInterstitial();
+			Simulation.Step();
 			ad.RequestInterstitial();
 			ad.ShowInterstitial();
 		});

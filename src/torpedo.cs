@@ -30,6 +30,7 @@ public class torpedo : MonoBehaviour
 		{
 			Callback.Invoke (false);
 			Destroy(gameObject);
+			return;
 		}
 		bool kill;
 		// Only a hit that kills ends the torpedo. Hits without a kill let it run on.

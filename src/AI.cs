@@ -98,7 +98,7 @@ public class AI : MonoBehaviour {
         }
 
         ItemData item = CanUsedItem[Random.Range(0,CanUsedItem.Count)];
-        if(AIPower > item.expend)
+        if(AIPower >= item.expend)
         {
             GameVector2 _vector = ChoicedPos[Random.Range(0, ChoicedPos.Count)];
             if (Battle.Instance.m_GameMap.Blocks[_vector.X, _vector.Y] == GameEnumDefine.E_MapGridType.None)
@@ -258,7 +258,7 @@ public class AI : MonoBehaviour {
 		//赋值list  
 		for (int i = 0; i < myList.Count; i++)  
 		{  
-			mTemp = Random.Range(0, myList.Count- 1);//随机产生一个数  
+			mTemp = Random.Range(0, myList.Count);//随机产生一个数  
 			
 			if (mTemp != i)//打乱数组  
 			{  

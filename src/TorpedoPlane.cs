@@ -135,8 +135,8 @@ public class TorpedoPlane : MonoBehaviour, IIteamBase
 		_Destroy = true;
 		// Destroy is deferred to the end of the frame, so the loop below can still read this
 		// transform and reparent the crash pieces.
-		base.gameObject.GetComponentInChildren<Animator>().enabled = false;
-		GameObject.Destroy (base.gameObject);
+		gameObject.GetComponentInChildren<Animator>().enabled = false;
+		GameObject.Destroy (gameObject);
 		foreach (var item in CrushObj) {
 			// Unparented pieces outlive the plane. Each one flies 15 to 28 units per second
 			// forward and a net -5 to 20 upward, spins, and is removed after 5 seconds.
@@ -148,7 +148,7 @@ public class TorpedoPlane : MonoBehaviour, IIteamBase
 			rbg.AddTorque(UnityEngine.Random.insideUnitSphere * 10,ForceMode.VelocityChange);
 			GameObject.Destroy (item, 5.0f);
 		}
-		base.gameObject.GetComponent<AudioSource> ().Play ();
+		gameObject.GetComponent<AudioSource> ().Play ();
 
 		Battle.Instance.NextStep (false);
 	}

@@ -119,9 +119,9 @@ public class item_Submarine : MonoBehaviour,IIteamBase
 	public void TackDamage ()
 	{
 		this._Destroy = true;
-		GameObject ef = (GameObject)GameObject.Instantiate (Resources.Load("Effects/KBaozha"),base.transform.GetChild (0).position,base.transform.GetChild(0).rotation,base.transform.GetChild(0));//制作死亡特效
+		GameObject ef = (GameObject)GameObject.Instantiate (Resources.Load("Effects/KBaozha"),transform.GetChild (0).position,transform.GetChild(0).rotation,transform.GetChild(0));//制作死亡特效
 		GameObject.Destroy (ef, 3.5f);
-		GameObject.Destroy (base.gameObject,4.0f);
+		GameObject.Destroy (gameObject,4.0f);
 	}
 
 	public bool IsDestroy ()

@@ -68,7 +68,7 @@ public class nuclearPlane : MonoBehaviour,IIteamBase {
 		// destroyed object never run.
 		Invoke ("invokeCall", 3.0f);
 		GameObject.Destroy (gameObject,4.0f);
-		GameObject bomean = (GameObject)GameObject.Instantiate (Resources.Load("Effects/Nuke"),AttackMap.Grid2World(mTargetPos),Quaternion.identity);
+		GameObject.Instantiate (Resources.Load("Effects/Nuke"),AttackMap.Grid2World(mTargetPos),Quaternion.identity);
 		// The camera effect starts 1 second after the blast spawns.
 		StartCoroutine (CameraEffect());
 		if (AttackMap == Battle.Instance.m_GameMap) {
@@ -149,7 +149,7 @@ public class nuclearPlane : MonoBehaviour,IIteamBase {
 			GameStats.Instance.AchievementUpdate ("ACHIEVEMENT_ID_5", 1);
 		}
 		this._Destroy = true;
-		GameObject.Destroy (base.gameObject,4.0f);
+		GameObject.Destroy (gameObject,4.0f);
 		foreach (var i in BrokenSmoke) {
 			i.SetActive (true);
 		}

@@ -81,17 +81,17 @@ public class item_radar : MonoBehaviour,IIteamBase
 	void ChackGround()
 	{
 		List<GameVector2>	grounds = GameMap.GetItemGrounds (mPos, mData);
-		List<GameVector2> IsNot_EnemuShip = new List<GameVector2>();
+		List<GameVector2> foundShips = new List<GameVector2>();
 		foreach (GameVector2 item in grounds) {
 			// Only cells passing CheackPosDamage get a fading mask and are counted.
 			if (AttackMap.CheackPosDamage (item)){
-				IsNot_EnemuShip.Add(item);
+				foundShips.Add(item);
 				GameObject Mask = (GameObject)GameObject.Instantiate (Resources.Load("map/Mask"), AttackMap.Grid2World(item), Quaternion.identity);
 				Mask.AddComponent<DetectMask>();
 			}
 		}
 		// Two or more counted cells in one scan advance ACHIEVEMENT_ID_1 by one.
-		if (IsNot_EnemuShip.Count >= 2) {
+		if (foundShips.Count >= 2) {
 			GameStats.Instance.AchievementUpdate ("ACHIEVEMENT_ID_1", 1);
 		}
 		Battle.Instance.NextStep (true);

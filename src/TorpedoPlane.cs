@@ -82,7 +82,7 @@ public class TorpedoPlane : MonoBehaviour, IIteamBase
 		Rigidbody rig = obj.GetComponent<Rigidbody> ();
 		rig.velocity = obj.transform.forward * 10;
 		torpedo tp = obj.GetComponent<torpedo> ();
-		tp.Instence (AttackMap,(att)=>{
+		tp.Init (AttackMap,(att)=>{
 			Attacked |= att;
 			torpetoCount --;
 			if (torpetoCount <= 0){

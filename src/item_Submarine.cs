@@ -72,7 +72,7 @@ public class item_Submarine : MonoBehaviour,IIteamBase
 			Rigidbody rig = obj.GetComponent<Rigidbody> ();
 			rig.velocity = obj.transform.forward * 15;
 			torpedo tp = obj.GetComponent<torpedo> ();
-			tp.Instence (AttackMap,(att)=>{
+			tp.Init (AttackMap,(att)=>{
 				Attacked |= att;
 				// torpetoCount doubles as the pending-callback count, so the turn advances after
 				// both torpedoes report.

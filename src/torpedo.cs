@@ -6,7 +6,7 @@ public class torpedo : MonoBehaviour
 	protected GameMap m_TargetMap;
 	GameVector2 lastDamagePos;
 	Action<bool> Callback;
-	public void Instence(GameMap mTargetMap, Action<bool> AttackCallback)
+	public void Init(GameMap mTargetMap, Action<bool> AttackCallback)
 	{
 		m_TargetMap = mTargetMap;
 		// (-1, -1) is off the board, so the first sampled cell is always processed.

@@ -151,11 +151,10 @@ public class AI : MonoBehaviour {
 		GameVector2 _vector = new GameVector2(-1,-1);
 		
 		if (m_willAttackPos.Count > 0) {
-			int i = 0;
 			while(m_willAttackPos.Count > 0)
 			{
-				GameVector2 temp = m_willAttackPos[i];
-				m_willAttackPos.Remove (m_willAttackPos[i]);
+				GameVector2 temp = m_willAttackPos[0];
+				m_willAttackPos.Remove (m_willAttackPos[0]);
 				if (! GameVector2.CheackBorder(temp) ){
 					if( Battle.Instance.m_GameMap.Blocks[temp.X, temp.Y] == GameEnumDefine.E_MapGridType.None)
 					{
@@ -196,39 +195,39 @@ public class AI : MonoBehaviour {
 			{
 				m_willAttackPos.Clear();
 
-				int a1 = Mathf.Abs(m_LastHitedAttackPos.X - hitPos.X);
-				int a2 = Mathf.Abs(m_LastHitedAttackPos.Y - hitPos.Y);
+				int distanceX = Mathf.Abs(m_LastHitedAttackPos.X - hitPos.X);
+				int distanceY = Mathf.Abs(m_LastHitedAttackPos.Y - hitPos.Y);
 
-				if(a1 != 0)
+				if(distanceX != 0)
 				{	
-					GameVector2 temp2 = m_LastHitedAttackPos + new GameVector2(1,0);
-					GameVector2 temp3 = m_LastHitedAttackPos + new GameVector2(-1,0);
+					GameVector2 lastNext = m_LastHitedAttackPos + new GameVector2(1,0);
+					GameVector2 lastPrev = m_LastHitedAttackPos + new GameVector2(-1,0);
 
-					GameVector2 temp4 = hitPos + new GameVector2(1,0);
-					GameVector2 temp5 = hitPos + new GameVector2(-1,0);
+					GameVector2 hitNext = hitPos + new GameVector2(1,0);
+					GameVector2 hitPrev = hitPos + new GameVector2(-1,0);
 
-					if(!m_willAttackPos.Contains(temp2))
-						m_willAttackPos.Add(temp2);
-					if(!m_willAttackPos.Contains(temp3))
-						m_willAttackPos.Add(temp3);
-					if(!m_willAttackPos.Contains(temp4))
-						m_willAttackPos.Add(temp4);
-					if(!m_willAttackPos.Contains(temp5))
-						m_willAttackPos.Add(temp5);
+					if(!m_willAttackPos.Contains(lastNext))
+						m_willAttackPos.Add(lastNext);
+					if(!m_willAttackPos.Contains(lastPrev))
+						m_willAttackPos.Add(lastPrev);
+					if(!m_willAttackPos.Contains(hitNext))
+						m_willAttackPos.Add(hitNext);
+					if(!m_willAttackPos.Contains(hitPrev))
+						m_willAttackPos.Add(hitPrev);
 
-				}else if(a2 != 0){
-					GameVector2 temp2 = m_LastHitedAttackPos + new GameVector2(0,1);
-					GameVector2 temp3 = m_LastHitedAttackPos + new GameVector2(0,-1);
-					GameVector2 temp4 = hitPos + new GameVector2(0,1);
-					GameVector2 temp5 = hitPos + new GameVector2(0,-1);
-					if(!m_willAttackPos.Contains(temp2))
-						m_willAttackPos.Add(temp2);
-					if(!m_willAttackPos.Contains(temp3))
-						m_willAttackPos.Add(temp3);
-					if(!m_willAttackPos.Contains(temp4))
-						m_willAttackPos.Add(temp4);
-					if(!m_willAttackPos.Contains(temp5))
-						m_willAttackPos.Add(temp5);
+				}else if(distanceY != 0){
+					GameVector2 lastNext = m_LastHitedAttackPos + new GameVector2(0,1);
+					GameVector2 lastPrev = m_LastHitedAttackPos + new GameVector2(0,-1);
+					GameVector2 hitNext = hitPos + new GameVector2(0,1);
+					GameVector2 hitPrev = hitPos + new GameVector2(0,-1);
+					if(!m_willAttackPos.Contains(lastNext))
+						m_willAttackPos.Add(lastNext);
+					if(!m_willAttackPos.Contains(lastPrev))
+						m_willAttackPos.Add(lastPrev);
+					if(!m_willAttackPos.Contains(hitNext))
+						m_willAttackPos.Add(hitNext);
+					if(!m_willAttackPos.Contains(hitPrev))
+						m_willAttackPos.Add(hitPrev);
 				}
 			
 			}else{//上一次不存在

@@ -160,8 +160,7 @@ public class GameVector2
 	public override bool Equals(object obj) {
 		// A non-GameVector2 argument throws InvalidCastException. A null argument throws inside
 		// operator ==.
-		var t = (GameVector2)obj;
-		return this == t;
+		return this == (GameVector2)obj;
 	}
 
 	public override int GetHashCode() {
